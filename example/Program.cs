@@ -123,9 +123,10 @@ public static class Program
                 }
             }
             Engine.Frame(0.05f);
-            if (Screen(game) != shown)
+            string screen = Screen(game);
+            if (screen != shown)
             {
-                shown = Screen(game);
+                shown = screen;
                 Console.WriteLine("\n" + shown);
             }
             Thread.Sleep(50);
