@@ -174,7 +174,9 @@ public class Stats : MonoBehaviour
             Debug.Log("A");
             thegame.getText.text = "BÜTÜN ASKERLERİN ÖLDÜ";
             thegame.getText.fontSize = 40;
+            yield return new WaitForSeconds(2f);
             Application.Quit();
+            yield break;
 
         }
         enemyText.enabled = false;

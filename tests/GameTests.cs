@@ -101,7 +101,7 @@ public class GameTests
         Press(KeyCode.Alpha3);
         Press(KeyCode.Alpha1);
         Assert.EndsWith(" | 4 düşmanla karşılaştın", screen);
-        Wait(1);
+        Wait(3);
         Assert.StartsWith("BÜTÜN ASKERLERİN ÖLDÜ\n", screen);
         Assert.Equal(40, game.getText.fontSize);
         Assert.True(Engine.quit);
