@@ -40,7 +40,7 @@ public class Stats : MonoBehaviour
         currentState = thegame.getState;
         // Runs every frame, so each handler below clears thegame.control to fire only once per
         // entry into a step.
-        checkStiuations();
+        checkSituations();
     }
     private void setsoldierText(int soldierCount)
     {
@@ -50,7 +50,7 @@ public class Stats : MonoBehaviour
     {
         enemyText.text = "Enemy: " + enemy;
     }
-    private void checkStiuations()
+    private void checkSituations()
     {
 
         // Steps are matched by asset name; a handler for an unknown name simply never fires.
